@@ -1,0 +1,28 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class SendMsgButton : MonoBehaviour
+{
+    public int msgId;
+
+    public ChatSystem chatSys;
+
+    public Button thisBtn;
+    // Start is called before the first frame update
+    void Start()
+    {
+        thisBtn = gameObject.GetComponent<Button>();
+        thisBtn.onClick.AddListener(SendThisMessage);
+    }
+
+    void SendThisMessage()
+    {
+        // Found on each send rather than using the serialized field.
+        chatSys = GameObject.Find("EventSystem").GetComponent<ChatSystem>();
+        chatSys.SendNewMsgWithString(msgId);
+
+        // The button removes itself, so each preset message is sent once.
+        Destroy(gameObject);
+    }
+
+}
