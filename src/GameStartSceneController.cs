@@ -23,6 +23,7 @@ public class GameStartSceneController : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
+        _gameplayData._CheckPlayerPrefs();
         ToNextState();
     }
 
@@ -83,6 +84,7 @@ public class GameStartSceneController : MonoBehaviour
 
     void StartGameScene()
     {
+        _gameplayData.EnterGame();
         SceneManager.LoadScene("Scenes/MainScene");
     }
 }

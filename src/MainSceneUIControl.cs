@@ -89,7 +89,7 @@ public class MainSceneUIControl : MonoBehaviour
     }
 
     /// <summary>
-    /// Outlines the scene object "coll_i" for every slot whose flag is "1" and turns the outline
+    /// Outlines and shows the scene object "coll_i" for every slot whose flag is "1" and turns the outline
     /// off for every other slot, so returning to the scene never leaves a stale highlight.
     /// </summary>
     public void ShowRoomCollItem()
@@ -104,6 +104,7 @@ public class MainSceneUIControl : MonoBehaviour
                 if (collItem && collItem.GetComponent<cakeslice.Outline>())
                 {
                     collItem.GetComponent<cakeslice.Outline>().enabled = true;
+                    collItem.GetComponent<SpriteRenderer>().enabled = true;
                 }
             }
             else
@@ -720,7 +721,7 @@ public class MainSceneUIControl : MonoBehaviour
     /// <summary>
     /// Appends the four joined page ids to the space-separated "endArray" history.
     /// </summary>
-    void SaveEvent()
+    public void SaveEvent()
     {
         print("save");
         string endarrayplayerpref = PlayerPrefs.GetString("endArray");

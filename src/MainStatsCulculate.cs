@@ -51,6 +51,7 @@ public class MainStatsCulculate : MonoBehaviour
         //调用其他脚本
         UIController = GameObject.Find("EventSystem").GetComponent<MainSceneUIControl>();
         playerCtrl = GameObject.Find("EventSystem").GetComponent<PlayerInputControl>();
+        chatController = GameObject.Find("EventSystem").GetComponent<ChatSystem>();
         outlineManager = GameObject.Find("Main Camera").GetComponent<OutlineManager>();
     }
 
@@ -72,6 +73,7 @@ public class MainStatsCulculate : MonoBehaviour
         curScore = _gameplayData._curScore;
         curJoyValue = _gameplayData._curJoy;
         curComfortValue = _gameplayData._curComfort;
+        curHealthValue = _gameplayData._curHealth;
         curSpriValue = _gameplayData._curSpirit;
         curTiredValue = _gameplayData._curTired;
         curTimeLeft = _gameplayData._curTime;
@@ -221,11 +223,10 @@ public class MainStatsCulculate : MonoBehaviour
         {
             if (curChoosingArea.curAreaLv < 5)
             {
-                // AreaLevelUp replaces curChoosingArea, so the save below reads the new level and
-                // adds 1 more.
+                // AreaLevelUp replaces curChoosingArea, so the save below reads the new level.
                 AreaLevelUp();
                 //储存升级信息。
-                SaveAreaLvs(curChoosingArea.curAreaId, curChoosingArea.curAreaLv + 1, 0);
+                SaveAreaLvs(curChoosingArea.curAreaId, curChoosingArea.curAreaLv, 0);
             }
         }
         else
@@ -320,6 +321,10 @@ public class MainStatsCulculate : MonoBehaviour
             _gameplayData._ChangeCurTime(curTimeLeft);
         }
         GameObject.Find("Main Camera").GetComponent<MusicSwitchLogic>().ChangeMusic(curSpriValue - 1);
+        //手机上给出本周的闲聊消息
+        chatController.ClearAllMsgOptions();
+        chatController.GetIdleListOfCurSprit(curSpriValue);
+        chatController.GetRandomIdleMsg();
 
     }
 
