@@ -175,6 +175,7 @@ namespace UnityEngine
         }
 
         public T GetComponent<T>() => (T)(object)components.FirstOrDefault(c => c is T && c);
+        public T[] GetComponents<T>() => components.Where(c => c).OfType<T>().ToArray();
         public T GetComponentInChildren<T>() => transform.GetComponentInChildren<T>();
         public T GetComponentInParent<T>() => transform.GetComponentInParent<T>();
         public T[] GetComponentsInChildren<T>() => transform.GetComponentsInChildren<T>();
