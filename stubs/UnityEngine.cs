@@ -659,7 +659,7 @@ namespace UnityEngine
                     var ft = f.FieldType;
                     if (ft.IsArray) f.SetValue(c, Array.CreateInstance(ft.GetElementType(), 0));
                     else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(c, Activator.CreateInstance(ft));
-                    else if (ft.IsClass && ft.IsSerializable && ft != typeof(string) && !typeof(Object).IsAssignableFrom(ft)
+                    else if (ft.IsClass && ft.IsDefined(typeof(SerializableAttribute), false) && ft != typeof(string) && !typeof(Object).IsAssignableFrom(ft)
                              && !typeof(Delegate).IsAssignableFrom(ft) && ft.GetConstructor(Type.EmptyTypes) != null)
                         f.SetValue(c, Activator.CreateInstance(ft));
                 }
