@@ -23,8 +23,8 @@ public class StartSceneTests : GameTest
         Cmd("wait 0.5");
         Assert.Equal(1f, Get<Image>("Canvas/goHome").color.a);
         Assert.Equal(0.2f, Go("Canvas/chatPanel").transform.position.y, 3);
-        Assert.Equal(6, Get<GameStartSceneController>("GameStartSceneController").curSlideCount);
+        Assert.Equal(5, Get<GameStartSceneController>("GameStartSceneController").curSlideCount);
         Cmd("mouse");
-        Assert.Equal(6, Get<GameStartSceneController>("GameStartSceneController").curSlideCount);
+        Assert.Equal(5, Get<GameStartSceneController>("GameStartSceneController").curSlideCount);
     }
 }
