@@ -119,8 +119,9 @@ public class PlayerInputControl : MonoBehaviour
 
     void ClickOnItem(Transform clickOnItem)
     {
-        statsManager.SetCurAreaParent(clickOnItem);
+        // Options are listed first, so a second tap on the chosen room clears them with its outline.
         statsManager.GetItemOptions(clickOnItem.name);
+        statsManager.SetCurAreaParent(clickOnItem);
 
         soundManager.PlaySoundEffect(1);
 

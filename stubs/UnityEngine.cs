@@ -513,7 +513,8 @@ namespace UnityEngine
         /// <summary>Ends every object and pending call: a program start from nothing.</summary>
         public static void Reset()
         {
-            foreach (var g in objects) Kill(g);
+            // Prefabs are assets, not scene objects: references kept to them stay usable.
+            foreach (var g in objects.Where(g => g.inScene)) Kill(g);
             objects.Clear(); destroyQueue.Clear(); invokes.Clear(); coroutines.Clear(); errors.Clear();
             scenes.Clear(); Resources.prefabs.Clear();
             Input.touches.Clear(); Input.mouseUp = false;
