@@ -70,7 +70,7 @@ public static class Host
         var g = Engine.FindAll(path).FirstOrDefault();
         if (g != null) return g;
         var parts = path.Split(new[] { '/' }, 2);
-        foreach (var root in Engine.Live().Where(r => r.transform.parent == null && r.name == parts[0] && r.transform.root == r.transform))
+        foreach (var root in Engine.Live().Where(r => r.transform.parent == null && r.name == parts[0]))
         {
             if (parts.Length == 1) return root;
             var t = root.transform.Find(parts[1]);
