@@ -1,6 +1,6 @@
 // The start: plays Unity's part for the game's scripts. Usage: dotnet run --project host -- SAVEFILE,
 // then one command a line on standard input (mouse, tap X Y, click PATH [N], call PATH Type.Method
-// [ARG], wait SECONDS, show PATH) until its end. PlayerPrefs are kept in SAVEFILE.
+// [ARG], wait SECONDS, show PATH) until its end. PlayerPrefs are kept in SAVEFILE and saved at the end.
 using System;
 using System.Globalization;
 using System.Linq;
@@ -26,6 +26,8 @@ public static class Host
         string line;
         while ((line = Console.ReadLine()) != null)
             if (line.Trim().Length > 0) Run(line);
+        // Unity writes the PlayerPrefs to disk when the application quits.
+        PlayerPrefs.Save();
     }
 
     /// <summary>Runs one command, then at least one frame.</summary>

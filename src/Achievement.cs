@@ -121,6 +121,9 @@ public class Achievement : MonoBehaviour {
 		nextend=endingGamePnl.transform.Find("next_end").gameObject;
 		prveend=endingGamePnl.transform.Find("prve_end").gameObject;
 		pagenum=endingGamePnl.transform.Find("pagenum").gameObject;
+		prveend.SetActive (false);
+		nextend.SetActive (false);
+		pagenum.SetActive (false);
 
 		string s = PlayerPrefs.GetString ("endArray");
 		if (s.Length == 0) {
@@ -377,9 +380,8 @@ public class Achievement : MonoBehaviour {
 		foreach (Transform t in endingGameContent.transform) {
 			GameObject.Destroy (t.gameObject);
 		}
-		// The list is rebuilt from the saved string. InitEndList returns to page 1 only when more
-		// than four endings remain, and with an empty string it leaves endArray and the page
-		// buttons as they were.
+		// The list is rebuilt from the saved string on page 1, with page 1's buttons. With an
+		// empty string InitEndList leaves endArray as it was.
 		InitEndList ();
 	}
 

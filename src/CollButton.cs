@@ -32,7 +32,7 @@ public class CollButton : MonoBehaviour
 
     void OnClick()
     {
-        EquieBtn.SetActive(true);
+        EquieBtn.SetActive(isShow);
         // Folds the id onto the nine cells of a 3x3 page, so 13 becomes 4 and puts the frame at
         // (13, 330).
         showCollId %= 9;

@@ -70,6 +70,8 @@ public class PlayerInputControl : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
+        // Touches are ignored while a week ends.
+        if (isPlayingAnim) return;
         if (Input.touchCount > 0)
         {
             for (int i = 0; i < Input.touchCount; i++)

@@ -38,6 +38,8 @@ public class AchievementTests : GameTest
         Assert.True(Go(C + "content/collitem1/collImageNew").activeSelf);
         Assert.True(Go(C + "content/collitem6/collImageequiebtn").activeSelf);
 
+        Cmd("click " + C + "content/collitem0");
+        Assert.False(Go(C + "equieBtn").activeSelf);
         Cmd("click " + C + "content/collitem1", "click " + C + "equieBtn");
         Assert.Equal(("新枕头", "等级不足"), (Get<Text>(C + "collborad/colltitle").text, Get<Text>(C + "equieBtn/Text").text));
         Assert.Equal((13f, 637f), (Go(C + "collImageChooseBg").transform.localPosition.x, Go(C + "collImageChooseBg").transform.localPosition.y));
@@ -87,6 +89,7 @@ public class AchievementTests : GameTest
         Cmd("click " + Big + "dropBtn");
         Assert.False(Go(Big.TrimEnd('/')).activeSelf);
         Assert.Equal(string.Join(" ", kept.Take(4)), PlayerPrefs.GetString("endArray"));
+        Assert.Equal((false, false, false), (Go(E + "prve_end").activeSelf, Go(E + "next_end").activeSelf, Go(E + "pagenum").activeSelf));
         Assert.Equal(new[] { "endbg0", "endbg1", "endbg2", "endbg3" }, Children(E + "content"));
     }
 
@@ -116,6 +119,13 @@ public class AchievementTests : GameTest
         Assert.True(Get<SpriteRenderer>("coll_0").enabled);
         Assert.True(Go("MainCanvas/newColl").activeSelf);
         Assert.Equal(1, Go("AchievementController/endingGamePnl/content").transform.childCount);
+
+        // The start, its input ended, keeps what the game set last: the ending just kept.
+        System.Console.SetIn(new System.IO.StringReader(string.Join("\n", Intro.Append("call EventSystem MainSceneUIControl.PlayEnding").Append("call EventSystem MainSceneUIControl.SaveEvent"))));
+        Host.Main(new[] { save });
+        Restart();
+        EnterMainScene();
+        Assert.Equal(2, Go("AchievementController/endingGamePnl/content").transform.childCount);
     }
 
     [Fact]

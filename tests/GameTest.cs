@@ -31,10 +31,9 @@ public abstract class GameTest : IDisposable
     }
 
     /// <summary>The intro's clicks and the start button, then the opening panels' time.</summary>
-    protected static void EnterMainScene()
-    {
-        Cmd("mouse", "mouse", "mouse", "mouse", "wait 1.2", "click Canvas/startbtn", "wait 3.5");
-    }
+    protected static readonly string[] Intro = { "mouse", "mouse", "mouse", "mouse", "wait 1.2", "click Canvas/startbtn", "wait 3.5" };
+
+    protected static void EnterMainScene() => Cmd(Intro);
 
     protected static GameObject Go(string path) => Host.Lookup(path);
     protected static T Get<T>(string path) => Go(path).GetComponent<T>();

@@ -15,7 +15,8 @@ public class WeekAndEndingTests : GameTest
         EnterMainScene();
         const string o = "click MainCanvas/optionGroup/optionbg", o3 = o + " 3";
         // 睡一觉 4 (its unlock dialog covers the physics corner for 2 s), 看电影 5, 做饭 3, 拉伸 2, 上网 2: tired 90, joy 30, comfort 25, health 15, total -20.
-        Cmd("tap 252 1632", o, o, "wait 2", "tap 828 1632", o3, o3, "tap 828 1248", o, o, "tap 540 903", o3, o3, "tap 252 1248", o3, o3, "wait 0.9");
+        // A room tapped in the second before the week ends is ignored.
+        Cmd("tap 252 1632", o, o, "wait 2", "tap 828 1632", o3, o3, "tap 828 1248", o, o, "tap 540 903", o3, o3, "tap 252 1248", o3, o3, "tap 252 1632", o, o, "wait 0.8");
         Assert.Equal("第0周", Get<Text>("MainCanvas/dateDis").text);
         Cmd("wait 3");
         Assert.Equal("第1周", Get<Text>("MainCanvas/dateDis").text);
