@@ -22,7 +22,7 @@ public class ChatSystem : MonoBehaviour
     public Transform sendMsgOptionRect;
     public GameObject sendMsgOptBtnPre;
 
-    private int curReplyId;
+    private Queue<int> curReplyIds = new Queue<int>();
 
     private GameObject globalController;
     void Start()
@@ -181,9 +181,8 @@ public class ChatSystem : MonoBehaviour
     {
         GameObject bblObj = Instantiate(bblLeftPre);
         SendMsg sendMsg = msgLists.sendMsgList.Find(se => se.msgId == msgId);
-        // Stored for SendReplyMsg, which runs 0.6 s later. A second send in between overwrites it,
-        // so both replies show the later one.
-        curReplyId = sendMsg.msgReId;
+        // Queued for SendReplyMsg, which runs 0.6 s later, so each send gets its own reply in order.
+        curReplyIds.Enqueue(sendMsg.msgReId);
         bblObj.GetComponent<ChatBblAdaptor>().msgStr = sendMsg.msgContent;
         bblObj.transform.SetParent(chatContent);
         bblObj.transform.localScale = Vector3.one;
@@ -199,6 +198,7 @@ public class ChatSystem : MonoBehaviour
     {
         GameObject bblObj = Instantiate(bblRightPre);
         // curReplyId must match a replyId in replyMsgList.
+        int curReplyId = curReplyIds.Dequeue();
         ReplyMsg replyMsg = msgLists.replyMsgList.Find(re => re.replyId == curReplyId);
         bblObj.GetComponent<ChatBblAdaptor>().msgStr = replyMsg.replyContent;
         bblObj.transform.SetParent(chatContent);

@@ -22,6 +22,7 @@ public class HeadIconSwitch : MonoBehaviour
         }
 
         ChangeSprNum(spr);
+        curHeadIcon = spr;
 
         gameObject.GetComponent<Image>().sprite = headIcons[spr-1];
     }

@@ -730,12 +730,12 @@ public class MainSceneUIControl : MonoBehaviour
         string[] endattr = endarrayplayerpref.Split(' ');
         if (endarrayplayerpref.Length>0)
         {
-            // With 20 or more saved entries, the entry at index 19 is removed before the new one
+            // With 20 or more saved entries, the oldest (first) entry is removed before the new one
             // is added at the end.
             if (endattr.Length >= 20)
             {
                 List<string> stringList = new List<string>(endattr);
-                stringList.RemoveAt(19);
+                stringList.RemoveAt(0);
                 stringList.Add(thisendid);
                 endattr = stringList.ToArray();
 

@@ -100,12 +100,9 @@ public class MainStatsCulculate : MonoBehaviour
         {
             if (i.areaId == 1)
             {
+                if (_gameplayData._curBedroomLv>5){_gameplayData._curBedroomLv=5;}
                 if (i.areaLv == _gameplayData._curBedroomLv)
                 {
-                    // The clamp runs only after the level has matched, so a saved bedroom level
-                    // above 5 matches no row and that room is never added; the other areas clamp
-                    // before they compare.
-                    if (_gameplayData._curBedroomLv>5){_gameplayData._curBedroomLv=5;}
                     AddAreaLvToList(i.areaId, i.areaLv, _gameplayData._curBedExp, i.areaLvUpExp, false);
                     var posgo =  GameObject.Find("bed");
                     var detName = "bedroom_" + i.areaLv; 

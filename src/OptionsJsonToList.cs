@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using LitJson;
 
@@ -80,16 +81,16 @@ public class OptionsJsonToLists : MonoBehaviour
             OptionAttri optList = new OptionAttri();
             optList.optionId = int.Parse(i.optionId);
             optList.optionName = i.optionName;
-            optList.timeCost = float.Parse(i.timeCost);
-            optList.pressureScore = float.Parse(i.pressureScore);
-            optList.spiritChg = float.Parse(i.spiritChg);
-            optList.tiredChg = float.Parse(i.tiredChg);
-            optList.joyChg =float.Parse(i.joyChg);
-            optList.comfortChg = float.Parse(i.comfortChg);
-            optList.healthChg = float.Parse(i.healthChg);
+            optList.timeCost = float.Parse(i.timeCost, CultureInfo.InvariantCulture);
+            optList.pressureScore = float.Parse(i.pressureScore, CultureInfo.InvariantCulture);
+            optList.spiritChg = float.Parse(i.spiritChg, CultureInfo.InvariantCulture);
+            optList.tiredChg = float.Parse(i.tiredChg, CultureInfo.InvariantCulture);
+            optList.joyChg =float.Parse(i.joyChg, CultureInfo.InvariantCulture);
+            optList.comfortChg = float.Parse(i.comfortChg, CultureInfo.InvariantCulture);
+            optList.healthChg = float.Parse(i.healthChg, CultureInfo.InvariantCulture);
             optList.statChg = int.Parse(i.statChg);
-            optList.animPosX = float.Parse(i.animPosX);
-            optList.animPosY = float.Parse(i.animPosY);
+            optList.animPosX = float.Parse(i.animPosX, CultureInfo.InvariantCulture);
+            optList.animPosY = float.Parse(i.animPosY, CultureInfo.InvariantCulture);
             optList.animTrigId = int.Parse(i.animId);
             optList.optionContent = i.optionContent;
 

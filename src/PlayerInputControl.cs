@@ -81,9 +81,10 @@ public class PlayerInputControl : MonoBehaviour
                 if (!isTouching)
                 {
 
-                    // The effect is spawned at z -10 for every touch, even over UI or empty space.
+                    // The effect is spawned at z -10 once for every touch, even over UI or empty space.
                     Vector3 pos = new Vector3(Camera.main.ScreenToWorldPoint(Input.GetTouch(i).position).x, Camera.main.ScreenToWorldPoint(Input.GetTouch(i).position).y, -10);
                      GameObject temEff = Instantiate(hitEffect, pos, hitEffect.transform.rotation);
+                    isTouching = true;
 
 
                     // Touches over UI never reach room colliders.
@@ -95,13 +96,11 @@ public class PlayerInputControl : MonoBehaviour
                     else
                     {
 
-                        // Only the first 2D collider at the point is used; no collider leaves
-                        // isTouching false so later frames retry.
+                        // Only the first 2D collider at the point is used.
                         Collider2D c = Physics2D.OverlapPoint(Camera.main.ScreenToWorldPoint(Input.GetTouch(i).position));
                         if (c != null)
                         {
                             ClickOnItem(c.transform);
-                            isTouching = true;
                         }
                         else
                         {

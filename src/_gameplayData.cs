@@ -37,8 +37,7 @@ public static class _gameplayData
     public static int _curKitchenCount;
 
     /// <summary>
-    /// LoadAllData does not read these two; only _ChangeMusicValue and _ChangeSoundValue assign
-    /// them.
+    /// LoadAllData reads these two; _ChangeMusicValue and _ChangeSoundValue assign and save them.
     /// </summary>
     public static float _musicValue;
     public static float _soundValue;
@@ -211,6 +210,8 @@ public static class _gameplayData
         _curBedroomCount = PlayerPrefs.GetInt("CurBedroomCount");
         _curLivingCount = PlayerPrefs.GetInt("CurLivingCount");
         _curKitchenCount = PlayerPrefs.GetInt("CurKitchenCount");
+        _musicValue = PlayerPrefs.GetFloat("MusicValue");
+        _soundValue = PlayerPrefs.GetFloat("SoundValue");
         _gameRoundCount = PlayerPrefs.GetInt("GameRoundCount");
         _lastGameEnding = PlayerPrefs.GetInt("LastGameEnding");
         _thisGameTitle = PlayerPrefs.GetInt("ThisGameTitle");

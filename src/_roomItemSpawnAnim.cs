@@ -16,9 +16,9 @@ public static class _roomItemSpawnAnim
         {
             if (t.tag == "Room")
             {
-                // The dust is parented to the room, so it is destroyed together with it. Destroy
-                // is deferred to the end of the frame, so it does not disturb this loop.
-                GameObject dust = Object.Instantiate(dustPrefab_des, t);
+                // The dust is placed where the room was, not under it, so it outlives the room.
+                // Destroy is deferred to the end of the frame, so it does not disturb this loop.
+                GameObject dust = Object.Instantiate(dustPrefab_des, t.position, t.rotation);
                 dust.GetComponent<ParticleSystem>().Play();
                 Object.Destroy(t.gameObject);
             }

@@ -110,7 +110,7 @@ public class AchievementTests : GameTest
             new[] { _gameplayData._curTime, _gameplayData._curScore, _gameplayData._curTired, _gameplayData._curJoy, _gameplayData._curComfort, _gameplayData._curHealth, _gameplayData._curBedExp });
         Assert.Equal((1, 3, 1, 1, 1), (_gameplayData._curBedroomCount, _gameplayData._gameRoundCount, _gameplayData._thisGameTitle, _gameplayData._isGaming, _gameplayData._haveNewColl));
         Assert.Equal(("999", "1"), (_gameplayData._collectArray[0], _gameplayData._collectEquieArray[0]));
-        Assert.Equal((0.3f, 0.9f, "00061116"), (PlayerPrefs.GetFloat("MusicValue"), PlayerPrefs.GetFloat("SoundValue"), PlayerPrefs.GetString("endArray")));
+        Assert.Equal((0.3f, 0.9f, "00061116"), (_gameplayData._musicValue, _gameplayData._soundValue, PlayerPrefs.GetString("endArray")));
 
         EnterMainScene();
         Cmd("wait 0.5");
@@ -169,7 +169,7 @@ public class AchievementTests : GameTest
         Cmd("call EventSystem MainSceneUIControl.PlayEnding");
         // n saved entries -> the history after keeping 00061116
         string Hist(int n) => string.Join(" ", Enumerable.Range(10, n).Select(i => i + "061116"));
-        foreach (var (n, want) in new[] { (0, "00061116"), (1, "10061116 00061116"), (19, Hist(19) + " 00061116"), (20, Hist(19) + " 00061116") })
+        foreach (var (n, want) in new[] { (0, "00061116"), (1, "10061116 00061116"), (19, Hist(19) + " 00061116"), (20, Hist(20)[9..] + " 00061116") })
         {
             PlayerPrefs.SetString("endArray", Hist(n));
             Cmd("call EventSystem MainSceneUIControl.SaveEvent");

@@ -50,7 +50,8 @@ public class MainSceneTests : GameTest
     [Fact]
     public void HomeOpensWithTheSavedRoomsWeekBarsMoodAndCollectibles()
     {
-        foreach (var (k, v) in new[] { ("IsGaming", 1), ("CurDay", 3), ("CurSpirit", 3), ("CurBedroomLv", 2), ("CurKitchenLv", 3), ("haveNewColl", 1) })
+        // A saved level above 5 opens the room at level 5.
+        foreach (var (k, v) in new[] { ("IsGaming", 1), ("CurDay", 3), ("CurSpirit", 3), ("CurBedroomLv", 6), ("CurKitchenLv", 3), ("haveNewColl", 1) })
             PlayerPrefs.SetInt(k, v);
         foreach (var (k, v) in new[] { ("CurJoy", 50f), ("CurHealth", 90f), ("CurComfort", 30f), ("CurTired", 40f) })
             PlayerPrefs.SetFloat(k, v);
@@ -61,7 +62,7 @@ public class MainSceneTests : GameTest
         Assert.InRange(Get<CanvasGroup>("MainCanvas/enterPanel").alpha, 0.1f, 0.9f);
         Cmd("wait 2.5");
         Assert.False(Go("MainCanvas/enterPanel").activeSelf);
-        Assert.NotNull(Go("RoomContainer/bed/bedroom_2(Clone)"));
+        Assert.NotNull(Go("RoomContainer/bed/bedroom_5(Clone)"));
         Assert.NotNull(Go("RoomContainer/kitchen/kitchen_3(Clone)"));
         Assert.NotNull(Go("RoomContainer/tv/living_1(Clone)"));
         Assert.Equal("第3周", Get<Text>("MainCanvas/dateDis").text);
@@ -111,6 +112,8 @@ public class MainSceneTests : GameTest
     [Fact]
     public void ChoosingAnOptionSelectsItThenDoesIt()
     {
+        // The option data reads the same on a device whose decimal separator is a comma.
+        System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
         PlayerPrefs.SetInt("CurBedroomLv", 4);
         EnterMainScene();
         Cmd("tap 252 1632", Pick + 1, Pick + 3);
@@ -163,6 +166,7 @@ public class MainSceneTests : GameTest
         Assert.NotNull(Go("RoomContainer/bed/bedroom_1(Clone)"));
         Cmd(Pick + 3);
         Assert.Null(Go("RoomContainer/bed/bedroom_1(Clone)"));
+        Assert.Equal(2, System.Linq.Enumerable.Count(Engine.FindAll("par_levelup(Clone)"), d => d.GetComponent<ParticleSystem>().isPlaying));
         Assert.Equal(1, Go("RoomContainer/bed").transform.childCount);
         Assert.Equal(1, Get<cakeslice.Outline>("RoomContainer/bed/bedroom_2(Clone)").color);
         Assert.True(Get<ParticleSystem>("RoomContainer/bed/bedroom_2(Clone)/items/par_levelup(Clone)").isPlaying);
