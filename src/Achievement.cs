@@ -171,7 +171,7 @@ public class Achievement : MonoBehaviour {
 		
 		GameObject gameObj=new GameObject();
 		gameObj.name="collitem"+collId;
-		RectTransform rectTrans=gameObj.AddComponent<RectTransform>();
+		gameObj.AddComponent<RectTransform>();
 		gameObj.GetComponent<RectTransform>().SetParent(CollectionContent.transform);
 		gameObj.transform.GetComponent<RectTransform>().sizeDelta=new Vector2(1.5f,1.5f);
 		gameObj.transform.localScale=Vector3.one;
@@ -390,10 +390,8 @@ public class Achievement : MonoBehaviour {
 
 		GameObject gameObj=new GameObject();
 		gameObj.name="endbg"+id;
-		RectTransform rectTrans=gameObj.AddComponent<RectTransform>();
+		gameObj.AddComponent<RectTransform>();
 		gameObj.GetComponent<RectTransform>().SetParent(endingGameContent.transform);
-		//word preffab 
-		Vector3 textpos = new Vector3 (-1.2f, 1.9f, 0);
 		float fx=0;
 		float fy = 0;
 		// id % 4 picks the slot in a 2x2 grid: top-left, top-right, bottom-left, bottom-right.
@@ -443,11 +441,11 @@ public class Achievement : MonoBehaviour {
 		});
 
 		//end text
-		string adfg = endListAll [int.Parse(type.Substring (6, 2))].endName;
+		string endNameStr = endListAll [int.Parse(type.Substring (6, 2))].endName;
 		GameObject endtext = new GameObject ();
 		endtext.name = "endtext";
 		Text endname = endtext.AddComponent<Text> ();
-		endname.text = adfg;
+		endname.text = endNameStr;
 		endname.font = CoolFont;
 		endname.fontSize = 42;
 		endname.color = new Color (87f / 255f, 69f / 255f, 57f / 255f);
@@ -483,10 +481,10 @@ public class Achievement : MonoBehaviour {
 		Image bigend4_img = bigend4.GetComponent<Image>();
 		bigend4_img.sprite=Resources.Load("UI/EndImage/"+endtype.Substring(6,2),typeof(Sprite)) as Sprite;
 
-		string adfg = endListAll [int.Parse(endtype.Substring (6, 2))].endName;
+		string endNameStr = endListAll [int.Parse(endtype.Substring (6, 2))].endName;
 		GameObject endname = BigEndPnl.transform.Find("name").gameObject;
 		Text endtext = endname.GetComponent<Text>();
-		endtext.text = adfg;
+		endtext.text = endNameStr;
 
 	}
 

@@ -106,11 +106,11 @@ public class ChatSystem : MonoBehaviour
     public void GetRandomIdleMsg()
     {
         // The int overload excludes the max. An empty idle list gives index 0, which then throws.
-        int temp = Random.Range(0, idleMsgList.Count);
-        sendMsgIdList[0] = idleMsgList[temp].msgId;
+        int idleIndex = Random.Range(0, idleMsgList.Count);
+        sendMsgIdList[0] = idleMsgList[idleIndex].msgId;
        
        
-        GenerateSendMsgOptBtn(idleMsgList[temp].msgId);
+        GenerateSendMsgOptBtn(idleMsgList[idleIndex].msgId);
     }
     public void AddTriggeredMsgToList(int trigMsgId)
     {
@@ -169,8 +169,8 @@ public class ChatSystem : MonoBehaviour
 
         msgPic.GetComponent<SendMsgButton>().msgId = id;
         // The id must exist in sendMsgList.
-        string tempStrS = msgLists.sendMsgList.Find(msg => msg.msgId == id).msgTitle;
-        msgPic.GetComponentInChildren<Text>().text = tempStrS;
+        string msgTitle = msgLists.sendMsgList.Find(msg => msg.msgId == id).msgTitle;
+        msgPic.GetComponentInChildren<Text>().text = msgTitle;
 
         msgPic.transform.SetParent(sendMsgOptionRect);
         // Scale is reset after reparenting under the UI.

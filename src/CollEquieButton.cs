@@ -74,9 +74,7 @@ public class CollEquieButton : MonoBehaviour
 
                     sprite.enabled = true;
 
-                    string tst = PlayerPrefs.GetString("collectEquieArray");
-
-                    print(tst);
+                    print(PlayerPrefs.GetString("collectEquieArray"));
 
                     //描边相关判定
                     if (collUsed.GetComponent<cakeslice.Outline>())

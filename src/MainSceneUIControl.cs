@@ -77,7 +77,6 @@ public class MainSceneUIControl : MonoBehaviour
         var curaspc = System.Math.Round(1.77 / System.Math.Round((double)((float)Screen.height / (float)Screen.width), 2), 2);
         RoomContainer.transform.localScale = new Vector3((float)curaspc, (float)curaspc, 1f);
 
-        string arrayCollect = PlayerPrefs.GetString("collectArray");
         collListAll = gameObject.GetComponent<CollectionJsonToLists>().CollectionListAll;
 
         // A pending new-collection flag from an earlier session keeps the badge shown until
@@ -329,7 +328,6 @@ public class MainSceneUIControl : MonoBehaviour
             cnt++;
         }
 
-        Vector3 exprectpos = areaExpRect.transform.position;
         // The area-name bar starts just after the last real option, one sixth of the width per
         // option.
         float exprectposx = options.Count * (expparent.rect.width / 6);
@@ -483,13 +481,11 @@ public class MainSceneUIControl : MonoBehaviour
         // area because only a strictly greater count takes over.
         int[] areapointsarray = new int[] { PlayerPrefs.GetInt("CurBedroomCount"), PlayerPrefs.GetInt("CurLivingCount"), PlayerPrefs.GetInt("CurReadingCount"), PlayerPrefs.GetInt("CurKitchenCount"), PlayerPrefs.GetInt("CurExerciseCount") };
         print(areapointsarray);
-        int maxValue = areapointsarray[0];
         int maxIndex = 0;
         for (int i = 1; i <= 4; i++)
         {
             if (areapointsarray[i] > areapointsarray[maxIndex])
             {
-                maxValue = areapointsarray[i];
                 maxIndex = i;
             }
         }
@@ -543,14 +539,12 @@ public class MainSceneUIControl : MonoBehaviour
 
         print(_gameplayData._curSpiritArray);
         print(_gameplayData._curSpiritArray[0] + " " + _gameplayData._curSpiritArray[1] + " " + _gameplayData._curSpiritArray[2] + " " + _gameplayData._curSpiritArray[3] + " " + _gameplayData._curSpiritArray[4]);
-        int spiritMaxValue = _gameplayData._curSpiritArray[0];
         int spiritMaxIndex = 0;
         // The highest of the five spirit values picks the category; ties go to the lower index.
         for (int i = 1; i <= 4; i++)
         {
             if (_gameplayData._curSpiritArray[i] > _gameplayData._curSpiritArray[spiritMaxIndex])
             {
-                spiritMaxValue = _gameplayData._curSpiritArray[i];
                 spiritMaxIndex = i;
             }
         }
@@ -737,7 +731,6 @@ public class MainSceneUIControl : MonoBehaviour
                 List<string> stringList = new List<string>(endattr);
                 stringList.RemoveAt(0);
                 stringList.Add(thisendid);
-                endattr = stringList.ToArray();
 
                 string str = string.Join(" ", stringList.ToArray()); //集合为String[] 数组
                 PlayerPrefs.SetString("endArray", str);

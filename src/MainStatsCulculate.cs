@@ -108,8 +108,8 @@ public class MainStatsCulculate : MonoBehaviour
                     var detName = "bedroom_" + i.areaLv; 
                     // Prefab name is room prefix plus level, e.g. "living_3"; it must exist under
                     // Resources/Prefabs/RoomPre.
-                    var ii = Resources.Load("Prefabs/RoomPre/"+detName) as GameObject;
-                    GameObject bedroom = Instantiate(ii, posgo.transform);
+                    var roomPre = Resources.Load("Prefabs/RoomPre/"+detName) as GameObject;
+                    Instantiate(roomPre, posgo.transform);
                     
                 }
             }
@@ -121,8 +121,8 @@ public class MainStatsCulculate : MonoBehaviour
                     AddAreaLvToList(i.areaId, i.areaLv, _gameplayData._curLivExp, i.areaLvUpExp, false);
                     var posgo =  GameObject.Find("tv");
                     var detName = "living_" + i.areaLv; 
-                    var ii = Resources.Load("Prefabs/RoomPre/"+detName) as GameObject;
-                    GameObject bedroom = Instantiate(ii, posgo.transform);
+                    var roomPre = Resources.Load("Prefabs/RoomPre/"+detName) as GameObject;
+                    Instantiate(roomPre, posgo.transform);
                 }
             }
             else if (i.areaId == 3)
@@ -133,8 +133,8 @@ public class MainStatsCulculate : MonoBehaviour
                     AddAreaLvToList(i.areaId, i.areaLv, _gameplayData._curReadExp, i.areaLvUpExp, false);
                     var posgo =  GameObject.Find("computer");
                     var detName = "reading_" + i.areaLv;
-                    var ii = Resources.Load("Prefabs/RoomPre/"+detName) as GameObject;
-                    GameObject bedroom = Instantiate(ii, posgo.transform);
+                    var roomPre = Resources.Load("Prefabs/RoomPre/"+detName) as GameObject;
+                    Instantiate(roomPre, posgo.transform);
                 }
 
             }
@@ -146,8 +146,8 @@ public class MainStatsCulculate : MonoBehaviour
                     AddAreaLvToList(i.areaId, i.areaLv, _gameplayData._curKitExp, i.areaLvUpExp, false);
                     var posgo =  GameObject.Find("kitchen");
                     var detName = "kitchen_" + i.areaLv; 
-                    var ii = Resources.Load("Prefabs/RoomPre/"+detName) as GameObject;
-                    GameObject bedroom = Instantiate(ii, posgo.transform);
+                    var roomPre = Resources.Load("Prefabs/RoomPre/"+detName) as GameObject;
+                    Instantiate(roomPre, posgo.transform);
                 }
             }
             else if (i.areaId == 5)
@@ -158,8 +158,8 @@ public class MainStatsCulculate : MonoBehaviour
                     AddAreaLvToList(i.areaId, i.areaLv, _gameplayData._curExerExp, i.areaLvUpExp, false);
                     var posgo =  GameObject.Find("physics");
                     var detName = "exercise_" + i.areaLv;
-                    var ii = Resources.Load("Prefabs/RoomPre/"+detName) as GameObject;
-                    GameObject bedroom = Instantiate(ii, posgo.transform);
+                    var roomPre = Resources.Load("Prefabs/RoomPre/"+detName) as GameObject;
+                    Instantiate(roomPre, posgo.transform);
                 }
             }
         }
@@ -329,12 +329,10 @@ public class MainStatsCulculate : MonoBehaviour
     public void GetItemOptions(string chosenName)//此处string为button。name
     {
 
-        List<ItemToOpt> testlist = new List<ItemToOpt>();
         foreach (ItemToOpt item in itemListOfCurDay)
         {
             if (item.itemName == chosenName)
             {
-                testlist.Add(item);
                 // An item name can have one entry per area level; the loop stops at the entry
                 // whose level matches its area's level.
                 curChoosingArea = curAreaLvList.Find(area => area.curAreaId == item.areaId);

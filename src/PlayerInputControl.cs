@@ -83,7 +83,7 @@ public class PlayerInputControl : MonoBehaviour
 
                     // The effect is spawned at z -10 once for every touch, even over UI or empty space.
                     Vector3 pos = new Vector3(Camera.main.ScreenToWorldPoint(Input.GetTouch(i).position).x, Camera.main.ScreenToWorldPoint(Input.GetTouch(i).position).y, -10);
-                     GameObject temEff = Instantiate(hitEffect, pos, hitEffect.transform.rotation);
+                     Instantiate(hitEffect, pos, hitEffect.transform.rotation);
                     isTouching = true;
 
 

@@ -239,25 +239,23 @@ public static class _gameplayData
         {
             // There are 36 slots in each array, all "0". They are saved comma-joined as 36 entries
             // with 35 commas.
-            string[] test = new string[36];
-            string[] tequiest = new string[36];
-            for (int i=0;i<test.Length;i++) {
-                string nnn = "0";
-                string equinnn = "0";
-                tequiest[i] = (equinnn).ToString();
-                test[i] = (nnn).ToString();
+            string[] collarray = new string[36];
+            string[] equiecollarray = new string[36];
+            for (int i=0;i<collarray.Length;i++) {
+                equiecollarray[i] = "0";
+                collarray[i] = "0";
             }
-            Debug.Log(test);
+            Debug.Log(collarray);
 
          
-            string teststr = string.Join(",", test);
-            string teststresq = string.Join(",", tequiest);
+            string savecollstr = string.Join(",", collarray);
+            string saveequiestr = string.Join(",", equiecollarray);
 
-            _collectEquieArray = tequiest;
-            _collectArray = test;
-            Debug.Log(teststr);
-            PlayerPrefs.SetString("collectArray",teststr);
-            PlayerPrefs.SetString("collectEquieArray", teststresq);
+            _collectEquieArray = equiecollarray;
+            _collectArray = collarray;
+            Debug.Log(savecollstr);
+            PlayerPrefs.SetString("collectArray",savecollstr);
+            PlayerPrefs.SetString("collectEquieArray", saveequiestr);
             PlayerPrefs.SetInt("haveNewColl",0);
         }
         else
@@ -551,8 +549,8 @@ public static class _gameplayData
         holdval += collcount;
 
         _collectArray[collid] = holdval.ToString();
-        string test = string.Join(",", _collectArray);
-        PlayerPrefs.SetString("collectArray",test);
+        string savecollstr = string.Join(",", _collectArray);
+        PlayerPrefs.SetString("collectArray",savecollstr);
         PlayerPrefs.Save();
     }
     public static void SaveEquieColl(int collid)
