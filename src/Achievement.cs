@@ -100,7 +100,7 @@ public class Achievement : MonoBehaviour {
 		print (s);
 		// The save string holds one count per collection item, separated by commas, in the same
 		// order as collListAll.
-		CollSaveArray = s.Split(char.Parse(","));	
+		CollSaveArray = s.Split(',');	
 		// The first page always builds nine items, so collListAll and CollSaveArray need at least
 		// nine entries each.
 		for (int i=0; i<9; i++) {
@@ -130,7 +130,7 @@ public class Achievement : MonoBehaviour {
 		} else {
 			// Endings are saved separated by spaces; an empty string means none and leaves the
 			// panel empty.
-			endArray = s.Split(char.Parse(" "));	
+			endArray = s.Split(' ');	
 			if (endArray.Length > 4) {
 
 				nextend.SetActive (true);

@@ -74,7 +74,7 @@ public class MainSceneUIControl : MonoBehaviour
 
         // Scales the rooms by 1.77 over the rounded height/width ratio; for a 1080x1920 screen the
         // ratio rounds to 1.78, giving 1.77/1.78 rounded to 0.99.
-        var curaspc = System.Math.Round(1.77 / System.Math.Round((double)((float)Screen.height / (float)Screen.width), 2), 2);
+        var curaspc = System.Math.Round(1.77 / System.Math.Round((float)Screen.height / (float)Screen.width, 2), 2);
         RoomContainer.transform.localScale = new Vector3((float)curaspc, (float)curaspc, 1f);
 
         collListAll = gameObject.GetComponent<CollectionJsonToLists>().CollectionListAll;
@@ -295,7 +295,7 @@ public class MainSceneUIControl : MonoBehaviour
             Image optionBgItemImg = optionBgItem.AddComponent<Image>();
 
             optionBgItem.GetComponent<RectTransform>().SetParent(optionGroup);
-            optionBgItem.transform.localScale = new Vector3(1, 1, 1);
+            optionBgItem.transform.localScale = Vector3.one;
             optionBgItemImg.sprite = Resources.Load("UI/options/bg", typeof(Sprite)) as Sprite;
             optionBgItem.transform.GetComponent<RectTransform>().sizeDelta = new Vector2(1, 1);
 
@@ -310,7 +310,7 @@ public class MainSceneUIControl : MonoBehaviour
             optionItemImg.sprite = Resources.Load(imgpath, typeof(Sprite)) as Sprite;
 
 
-            optionItem.transform.localScale = new Vector3(1, 1, 1);
+            optionItem.transform.localScale = Vector3.one;
             optionItem.transform.position = new Vector3(0, 0, 0);
             optionItem.transform.GetComponent<RectTransform>().sizeDelta = new Vector2(100, 100);
 
@@ -331,7 +331,7 @@ public class MainSceneUIControl : MonoBehaviour
         // The area-name bar starts just after the last real option, one sixth of the width per
         // option.
         float exprectposx = options.Count * (expparent.rect.width / 6);
-        areaExpRect.GetComponent<RectTransform>().anchoredPosition = new Vector2(exprectposx, 0);
+        areaExpRect.anchoredPosition = new Vector2(exprectposx, 0);
 
         // Filler icons keep the row at six slots; with no options, optionidstr still holds the
         // prefix from the last call.
@@ -351,7 +351,7 @@ public class MainSceneUIControl : MonoBehaviour
                 Image optionDisableBgItemImg = optionDisableBgItem.AddComponent<Image>();
 
                 optionDisableBgItem.GetComponent<RectTransform>().SetParent(optionGroup);
-                optionDisableBgItem.transform.localScale = new Vector3(1, 1, 1);
+                optionDisableBgItem.transform.localScale = Vector3.one;
                 string imgpath;
                 // The first filler uses the normal art and the rest use the gray art.
                 if (i == options.Count)
@@ -377,7 +377,7 @@ public class MainSceneUIControl : MonoBehaviour
                 }
                 optionDisableItemImg.sprite = Resources.Load(imgpath, typeof(Sprite)) as Sprite;
 
-                optionDisableItem.transform.localScale = new Vector3(1, 1, 1);
+                optionDisableItem.transform.localScale = Vector3.one;
                 optionDisableItem.transform.position = new Vector3(0, 0, 0);
                 optionDisableItem.transform.GetComponent<RectTransform>().sizeDelta = new Vector2(100, 100);
             }
@@ -394,7 +394,7 @@ public class MainSceneUIControl : MonoBehaviour
     {
         areaNameText.text = areaName;
         //larger the amount is ,smaller the progress bar is
-        areaExpRect.GetComponent<Image>().fillAmount = (float)((1 - expDisPercent) * (0.7) + (0.15));
+        areaExpRect.GetComponent<Image>().fillAmount = (float)((1 - expDisPercent) * 0.7 + 0.15);
     }
 
     /// <summary>
@@ -503,9 +503,9 @@ public class MainSceneUIControl : MonoBehaviour
 
 
         endPage2.sprite = Resources.Load("UI/EndImage/" + endid2, typeof(Sprite)) as Sprite;
-        endgameids[1] = endid2.ToString();
+        endgameids[1] = endid2;
 
-        float curScore = (float)PlayerPrefs.GetFloat("CurScore");
+        float curScore = PlayerPrefs.GetFloat("CurScore");
         int endid3 = -1;
         // Scores fall into 100-point bands: below 200 is 11, each band up to 500 adds one, and 500
         // or more is 15.
@@ -719,7 +719,7 @@ public class MainSceneUIControl : MonoBehaviour
     {
         print("save");
         string endarrayplayerpref = PlayerPrefs.GetString("endArray");
-        string thisendid = endgameids[0].ToString() + endgameids[1].ToString() + endgameids[2].ToString() + endgameids[3].ToString();
+        string thisendid = endgameids[0] + endgameids[1] + endgameids[2] + endgameids[3];
 
         string[] endattr = endarrayplayerpref.Split(' ');
         if (endarrayplayerpref.Length>0)

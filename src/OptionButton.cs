@@ -63,8 +63,8 @@ public class OptionButton : MonoBehaviour
             //change colors 图片写死了路径和名字
             img.sprite = Resources.Load("UI/options/bg2", typeof(Sprite)) as Sprite;
             //load texts
-            optionText.GetComponent<Text>().text = curOption.optionContent;
-            optionTitle.GetComponent<Text>().text = curOption.optionName;
+            optionText.text = curOption.optionContent;
+            optionTitle.text = curOption.optionName;
             isSelected = true;
             GetComponentInParent<OptionGroup>().ResetUnselectButtons(curOption.optionId);
 
@@ -110,8 +110,8 @@ public class OptionButton : MonoBehaviour
                 soundManager.PlaySoundEffect(2);
                 optionPlaytran = uiController.optionGroup.Find("optionbg/optionPlaybtn");
                 Destroy(optionPlaytran.gameObject);
-                optionText.GetComponent<Text>().text = "接下来做点什么好呢..？";
-                optionTitle.GetComponent<Text>().text = " ";
+                optionText.text = "接下来做点什么好呢..？";
+                optionTitle.text = " ";
                 img.sprite = Resources.Load("UI/options/bg", typeof(Sprite)) as Sprite;
                 
 
@@ -217,7 +217,7 @@ public class OptionButton : MonoBehaviour
 
     private void cleanChoose()//点击sinem其他按钮亮起并取消选择状态
     {
-        Transform optionGroup = uiController.GetComponent<MainSceneUIControl>().optionGroup;
+        Transform optionGroup = uiController.optionGroup;
         for (int i = 0; i < optionGroup.childCount; i++)
         {
             GameObject option = optionGroup.GetChild(i).gameObject;

@@ -18,7 +18,7 @@ public class OutlineManager : MonoBehaviour
     public void ChoosingRoom(Transform room)
     {
         // The outline targets the room's first child, so a room with no children throws here.
-        nextRoom = room.GetChild(0).transform;
+        nextRoom = room.GetChild(0);
 
         if (!isChoosingRoom)
         {

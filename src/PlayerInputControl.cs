@@ -32,10 +32,10 @@ public class PlayerInputControl : MonoBehaviour
         
 
         // Ensures RoomContainer has an EventTrigger; throws if no RoomContainer object exists.
-        EventTrigger eventT = GameObject.Find("RoomContainer").transform.gameObject.GetComponent<EventTrigger>();
+        EventTrigger eventT = GameObject.Find("RoomContainer").GetComponent<EventTrigger>();
         if (eventT == null)
         {
-            eventT = GameObject.Find("RoomContainer").transform.gameObject.AddComponent<EventTrigger>();
+            eventT = GameObject.Find("RoomContainer").AddComponent<EventTrigger>();
         }
 
     }

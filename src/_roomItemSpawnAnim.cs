@@ -38,7 +38,7 @@ public static class _roomItemSpawnAnim
         {
             if (t.tag == "RoomItems")
             {
-                GameObject dust = Object.Instantiate(dustPrefab, t.transform.position, t.transform.rotation);
+                GameObject dust = Object.Instantiate(dustPrefab, t.position, t.rotation);
                 dust.transform.SetParent(t);
                 dust.transform.localScale = Vector3.one;
                 dust.GetComponent<ParticleSystem>().Play();
