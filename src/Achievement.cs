@@ -433,10 +433,10 @@ public class Achievement : MonoBehaviour {
 
 
 		gameObj.AddComponent<Button>();
-		Button testImagebtn=gameObj.GetComponent<Button>();
+		Button endItemBtn=gameObj.GetComponent<Button>();
 		// type and id are parameters and so are captured per item; each button opens its own
 		// ending.
-		testImagebtn.onClick.AddListener (delegate() {
+		endItemBtn.onClick.AddListener (delegate() {
 			clickBigEnd(type,id);
 		});
 

@@ -510,9 +510,9 @@ public class MainStatsCulculate : MonoBehaviour
             if (repeatTime >= 2)
             {
                 print("连续选了3次以上，should - health");
-                GameObject main = GameObject.Find("Char");
-                GameObject happyObject = main.transform.Find("look/nohappy").gameObject;
-                happyObject.SetActive(true);
+                GameObject character = GameObject.Find("Char");
+                GameObject unhappyObject = character.transform.Find("look/nohappy").gameObject;
+                unhappyObject.SetActive(true);
 
                 Invoke("hideUnhappy", 1.5f);
 
@@ -525,10 +525,10 @@ public class MainStatsCulculate : MonoBehaviour
             // A new id resets the count and hides the unhappy face at once.
             lastOptId = id;
             repeatTime = 0;
-            GameObject main = GameObject.Find("Char/look/nohappy");
-            if (main != null)
+            GameObject unhappyObject = GameObject.Find("Char/look/nohappy");
+            if (unhappyObject != null)
             {
-                main.SetActive(false);
+                unhappyObject.SetActive(false);
             }
         }
     }
@@ -537,9 +537,9 @@ public class MainStatsCulculate : MonoBehaviour
 
     private void hideUnhappy()
     {
-        GameObject main = GameObject.Find("Char");
-        GameObject happyObject = main.transform.Find("look/nohappy").gameObject;
-        happyObject.SetActive(false);
+        GameObject character = GameObject.Find("Char");
+        GameObject unhappyObject = character.transform.Find("look/nohappy").gameObject;
+        unhappyObject.SetActive(false);
 
     }
 
